@@ -99,8 +99,9 @@ public static class Level {
 		detector.AddComponent<Rigidbody>();
 		CapsuleCollider reach = detector.AddComponent<CapsuleCollider>();
 		reach.center = Vector3.up;
-		reach.radius = 2;
-		reach.height = 4;
+		// Under the half unit that a creature's sight line stops short of the hero, so that it
+		// never blocks that line.
+		reach.radius = 0.45f;
 		detector.AddComponent<HideWall>();
 		GameObject range = Make("AP_Range", Vector3.up * 5, 0, hero.transform);
 		range.AddComponent<Projector>();
@@ -157,7 +158,7 @@ public static class Level {
 		ai.mp3Found = Clip(g.name + "_found");
 		ai.mp3Death = Clip(g.name + "_death");
 		ai.mp3Hit = Clip(g.name + "_hit");
-		ai.areal = 2;
+		ai.areal = 1;
 		return ai;
 	}
 

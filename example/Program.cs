@@ -104,7 +104,10 @@ public static class Program {
 
 	// Numbers, text, flags, vectors and colours; null for anything else.
 	static string Text(object v) {
-		if (v is float) return ((float)v == 0 ? 0 : (float)v).ToString("0.###", CultureInfo.InvariantCulture);
+		if (v is float) {
+			string n = ((float)v).ToString("0.###", CultureInfo.InvariantCulture);
+			return n == "-0" ? "0" : n;
+		}
 		if (v is int || v is bool) return v.ToString();
 		if (v is string) return ((string)v).Replace("\n", "\\n");
 		if (v is Vector3) { Vector3 p = (Vector3)v; return "(" + Text(p.x) + ", " + Text(p.y) + ", " + Text(p.z) + ")"; }

@@ -532,6 +532,7 @@ public void myStats () {
 }
 
 public void processNPC () {
+Say ("Hi!" , 2) ;
 }
 
 public void Walk () {
