@@ -107,7 +107,9 @@ public static class Level {
 		range.AddComponent<Projector>();
 		range.AddComponent<AP_Range>();
 
-		WithAI(Creature("Gunner", new Vector3(0, 0, 20), 180, 1, "droboGun", null, "cap1"));
+		// The gunner keeps its post behind the wall, facing it.
+		AI guard = WithAI(Creature("Gunner", new Vector3(0, 0, 20), 180, 1, "droboGun", null, "cap1"));
+		guard.min_stay_time = guard.max_stay_time = 1000;
 		WithAI(Creature("Raider", new Vector3(20, 0, 0), 90, 1, "machete", "Bob", null));
 		WithAI(Creature("Buddy", new Vector3(-3, 0, 0), 0, 0, "fist", null, null)).satellite = true;
 

@@ -8,7 +8,7 @@ public class BodyRotate : MonoBehaviour {
 	private float origin;
 	
 	public void Start(){
-		origin = transform.rotation.y;
+		origin = transform.localEulerAngles.y;
 	}	
 	
 	public void Update() {

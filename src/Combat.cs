@@ -77,9 +77,9 @@ public class Combat : MonoBehaviour {
 	public static bool miss( GameObject attacker, GameObject defender, string weapon ) 
 	{
 		bool miss 	= false;
-		// The roll runs 0..99, so a chance of 0 still hits when the roll is 0, and 95 misses on 96
-		// to 99.
-		if( Random.Range(0, 100) > getChance( attacker, defender, weapon ) ) 
+		// The roll runs 0..99 and misses at or above the chance, so a chance of 0 always misses and
+		// 95 misses on 95 to 99.
+		if( Random.Range(0, 100) >= getChance( attacker, defender, weapon ) ) 
 			miss = true;
 		return miss;		
 	}
