@@ -21,7 +21,7 @@ public static class Level {
 		GameObject b = new GameObject("Balloon");
 		b.AddComponent<GUI_Balloon>();
 		b.AddComponent<LookAtCamera>();
-		Host.AddResource("Balloon", b);
+		Host.AddResource("Balloon", b); // no script loads it: the creatures hold it, as a prefab
 		balloon = b.transform;
 		foreach (string weapon in new[] { "fist", "machete", "pistolCall", "droboGun", "colaColada", "lBeaver" })
 			Host.AddResource("Weapons/" + weapon, new GameObject(weapon));
@@ -69,8 +69,9 @@ public static class Level {
 		lamp.AddComponent<LightBlinking>();
 
 		Box(Make("Ground", Vector3.zero, 0), new Vector3(0, -0.5f, 0), new Vector3(200, 1, 200), false);
-		Make("Terrain", Vector3.zero, 0).AddComponent<Terrain>().terrainData = new TerrainData();
-		GameObject.Find("Terrain").AddComponent<myGrass>().grassSpeed = 0.5f;
+		GameObject terrain = Make("Terrain", Vector3.zero, 0);
+		terrain.AddComponent<Terrain>().terrainData = new TerrainData();
+		terrain.AddComponent<myGrass>().grassSpeed = 0.5f;
 
 		GameObject wall = Make("Wall", new Vector3(0, 0, 14), 0);
 		wall.tag = "Nopasaran";
