@@ -44,10 +44,7 @@ public static class Host {
 
 	/// <summary>Destroys every object of the level and builds the level anew; then every Awake runs.</summary>
 	public static void LoadLevel(int index) {
-		foreach (GameObject g in scene.ToArray()) g.Die();
-		coroutines.Clear();
-		destroys.Clear();
-		levelToLoad = -1;
+		Unload();
 		Application.loadedLevel = index;
 		building = true;
 		levels[index]();
@@ -57,22 +54,26 @@ public static class Host {
 
 	/// <summary>Starts afresh: no level, resources, time, input or records.</summary>
 	public static void Reset() {
-		foreach (GameObject g in scene.ToArray()) g.Die();
-		coroutines.Clear();
-		destroys.Clear();
+		Unload();
 		levels.Clear();
 		Resources.assets.Clear();
 		heard.Clear();
 		drawn.Clear();
 		errors.Clear();
 		building = true;
-		levelToLoad = -1;
 		Time.time = 0;
 		Time.frameCount = 0;
 		Time.timeScale = 1;
 		Input.mousePosition = Vector3.zero;
 		Array.Clear(Input.held, 0, 3);
 		QualitySettings.SetQualityLevel(3);
+	}
+
+	static void Unload() {
+		foreach (GameObject g in scene.ToArray()) g.Die();
+		coroutines.Clear();
+		destroys.Clear();
+		levelToLoad = -1;
 	}
 
 	/// <summary>Puts the mouse at a screen point (pixels, origin bottom left).</summary>

@@ -36,7 +36,6 @@ public class LineRenderer : Renderer {
 		positions.RemoveRange(count, positions.Count - count);
 	}
 	public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-	public Vector3 GetPosition(int index) { return positions[index]; }
 }
 
 public class Light : Component {
