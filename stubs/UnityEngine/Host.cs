@@ -110,11 +110,8 @@ public static class Host {
 			else if (c.Ready) c.Step();
 		}
 		coroutines.RemoveAll(c => c.done);
-		foreach (GameObject g in scene.ToArray())
-			if (g.live) foreach (Component c in g.components.ToArray()) {
-				if (c is NavMeshAgent) ((NavMeshAgent)c).Move();
-				if (c is Animation) ((Animation)c).Advance();
-			}
+		foreach (NavMeshAgent agent in Components<NavMeshAgent>()) agent.Move();
+		foreach (Animation animation in Components<Animation>()) animation.Advance();
 		Send("LateUpdate");
 		drawn.Clear();
 		Send("OnGUI");
@@ -129,12 +126,15 @@ public static class Host {
 		Input.axes.Clear();
 	}
 
-	static List<MonoBehaviour> Behaviours() {
-		var found = new List<MonoBehaviour>();
+	// The components of a kind on the live objects of the level, in the level's order.
+	internal static List<T> Components<T>() where T : Component {
+		var found = new List<T>();
 		foreach (GameObject g in scene.ToArray())
-			if (g.live) foreach (Component c in g.components) if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) found.Add((MonoBehaviour)c);
+			if (g.live) foreach (Component c in g.components) if (c is T && !c.destroyed) found.Add((T)c);
 		return found;
 	}
+
+	static List<MonoBehaviour> Behaviours() { return Components<MonoBehaviour>().FindAll(m => m.awoken); }
 
 	static bool Live(MonoBehaviour m) { return !m.destroyed && m.gameObject.live; }
 

@@ -90,13 +90,6 @@ public class Rigidbody : Component {
 public static class Physics {
 	static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 
-	internal static List<Collider> Live() {
-		var found = new List<Collider>();
-		foreach (GameObject g in Host.scene)
-			if (g.live) foreach (Component c in g.components) if (c is Collider && !c.destroyed) found.Add((Collider)c);
-		return found;
-	}
-
 	public static bool Raycast(Ray ray, out RaycastHit hit) { return Cast(ray, float.PositiveInfinity, ~(1 << 2), out hit); }
 
 	public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask) {
@@ -106,7 +99,7 @@ public static class Physics {
 	static bool Cast(Ray ray, float maxDistance, int layerMask, out RaycastHit hit) {
 		hit = new RaycastHit();
 		float nearest = maxDistance, d;
-		foreach (Collider c in Live())
+		foreach (Collider c in Host.Components<Collider>())
 			if ((layerMask & 1 << c.gameObject.layer) != 0 && c.bounds.Enter(ray, out d) && d <= nearest) {
 				nearest = d;
 				hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * d, distance = d };
@@ -115,7 +108,7 @@ public static class Physics {
 	}
 
 	public static Collider[] OverlapSphere(Vector3 position, float radius) {
-		return Live().FindAll(c => {
+		return Host.Components<Collider>().FindAll(c => {
 			Bounds b = c.bounds;
 			Vector3 p = new Vector3(Mathf.Clamp(position.x, b.min.x, b.max.x), Mathf.Clamp(position.y, b.min.y, b.max.y), Mathf.Clamp(position.z, b.min.z, b.max.z));
 			return Vector3.Distance(p, position) <= radius;
@@ -125,7 +118,7 @@ public static class Physics {
 	// Sends OnTriggerEnter and OnTriggerExit to both sides of each pair, a trigger among them,
 	// whose overlap began or ended since the last frame.
 	internal static void Triggers() {
-		List<Collider> live = Live();
+		List<Collider> live = Host.Components<Collider>();
 		var now = new HashSet<KeyValuePair<Collider, Collider>>();
 		for (int i = 0; i < live.Count; i++)
 			for (int j = i + 1; j < live.Count; j++)

@@ -61,10 +61,7 @@ public class TerrainData : Object {
 public class Terrain : Component {
 	public TerrainData terrainData;
 	public static Terrain activeTerrain {
-		get {
-			foreach (GameObject g in Host.scene) if (g.live && g.GetComponent<Terrain>()) return g.GetComponent<Terrain>();
-			return null;
-		}
+		get { List<Terrain> terrains = Host.Components<Terrain>(); return terrains.Count > 0 ? terrains[0] : null; }
 	}
 }
 
@@ -83,10 +80,7 @@ public class Camera : Component {
 	public float fieldOfView = 60;
 
 	public static Camera main {
-		get {
-			foreach (GameObject g in Host.scene) if (g.live && g.tag == "MainCamera" && g.GetComponent<Camera>()) return g.GetComponent<Camera>();
-			return null;
-		}
+		get { return Host.Components<Camera>().Find(c => c.tag == "MainCamera"); }
 	}
 
 	float TanHalf { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
