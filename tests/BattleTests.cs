@@ -3,8 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class BattleTests : Play {
-	Battle battle { get { return Get<Battle>("BATTLE"); } }
-	Hero hero { get { return Get<Hero>("Hero"); } }
 	Equip equip { get { return Get<Equip>("Hero"); } }
 	GUI_Hint hint { get { return Get<GUI_Hint>("HGUI"); } }
 
@@ -22,9 +20,7 @@ public class BattleTests : Play {
 		Assert.False(battle.alarm);
 		Assert.True(battle.my_turn);
 		Run("wait 6");
-		Component[] music = battle.GetComponentsInChildren(typeof(AudioSource));
-		Assert.Equal(0, ((AudioSource)music[0]).volume);
-		Assert.Equal(1, ((AudioSource)music[1]).volume);
+		Assert.Equal(new float[] { 0, 1 }, Music());
 	}
 
 	[Fact]

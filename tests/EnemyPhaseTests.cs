@@ -3,8 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class EnemyPhaseTests : Play {
-	Battle battle { get { return Get<Battle>("BATTLE"); } }
-	Hero hero { get { return Get<Hero>("Hero"); } }
 
 	// The player ends his turn; each step of the enemy phase is watched until the turn comes back.
 	void EnemyPhase(Action watch) {
@@ -134,8 +132,6 @@ public class EnemyPhaseTests : Play {
 		Assert.False(battle.battle);
 		Assert.False(GameObject.Find("lBeaver(Clone)"));
 		Run("wait 6");
-		Component[] music = battle.GetComponentsInChildren(typeof(AudioSource));
-		Assert.Equal(1, ((AudioSource)music[0]).volume);
-		Assert.Equal(0, ((AudioSource)music[1]).volume);
+		Assert.Equal(new float[] { 1, 0 }, Music());
 	}
 }

@@ -84,7 +84,6 @@ public class ExploringTests : Play {
 	[Fact]
 	public void A_click_on_a_friend_greets_it_and_moves_nothing() {
 		Run("click -3 0");
-		Hero hero = Get<Hero>("Hero");
 		Assert.Equal("Hi!", hero.say.txt);
 		Assert.True(hero.say.displayBaloon);
 		Run("wait 1");

@@ -21,10 +21,10 @@ public class HudAndSceneryTests : Play {
 		Assert.Equal((Camera.main.transform.position - balloon.position).normalized, balloon.forward);
 		Run("key Space", "wait 0.1");
 		Assert.Contains(Host.drawn, d => d.Key == "cursor_wait" && d.Value.width == 64);
-		Hero hero = Get<Hero>("Hero");
+		Hero before = hero;
 		Run("gui 20 70", "wait 0.1");
-		Assert.NotSame(hero, Get<Hero>("Hero"));
-		Assert.False(Get<Battle>("BATTLE").battle);
+		Assert.NotSame(before, hero);
+		Assert.False(battle.battle);
 	}
 
 	[Fact]

@@ -18,6 +18,15 @@ public abstract class Play : IDisposable {
 		return output;
 	}
 
+	protected static Battle battle { get { return Get<Battle>("BATTLE"); } }
+	protected static Hero hero { get { return Get<Hero>("Hero"); } }
+
+	// The volumes of the swamp and the raid music.
+	protected static float[] Music() {
+		Component[] sources = battle.GetComponentsInChildren(typeof(AudioSource));
+		return new[] { ((AudioSource)sources[0]).volume, ((AudioSource)sources[1]).volume };
+	}
+
 	protected static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	protected static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
@@ -38,6 +47,6 @@ public abstract class Play : IDisposable {
 	// The hero walks to the wall, then through it into the gunner's sight, and the battle begins.
 	protected static void MeetTheGunner() {
 		Run("click 0 13.4", "wait 5", "click 0 16");
-		Until(() => Get<Battle>("BATTLE").my_turn, 5);
+		Until(() => battle.my_turn, 5);
 	}
 }
