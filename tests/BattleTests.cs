@@ -8,9 +8,10 @@ public class BattleTests : Play {
 
 	[Fact]
 	public void Walking_into_a_hostiles_sight_starts_the_battle_but_not_behind_the_wall() {
-		Run("click 0 13.4", "wait 5");
+		// At a slant to the gunner, so that a sight line passes the hero's turned colliders obliquely.
+		Run("click 1 13.4", "wait 5");
 		Assert.False(battle.battle);
-		string heard = Run("click 0 16") + Until(() => battle.battle, 3);
+		string heard = Run("click 2.5 16") + Until(() => battle.battle, 3);
 		Assert.Contains("Gunner_found", heard);
 		Assert.True(battle.alarm);
 		Assert.Equal("!", Get<AI>("Gunner").say.txt);

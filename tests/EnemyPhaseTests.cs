@@ -133,5 +133,8 @@ public class EnemyPhaseTests : Play {
 		Assert.False(GameObject.Find("lBeaver(Clone)"));
 		Run("wait 6");
 		Assert.Equal(new float[] { 1, 0 }, Music());
+		At("click", "Raider");
+		Run("wait 3");
+		Assert.Equal(0, At("Hero").y);
 	}
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 // The combat rules and the ammo rules that the battle jobs rest on, on the level's creatures.
 public class RulesTests : Play {
-	GameObject hero { get { return GameObject.Find("Hero"); } }
+	new GameObject hero { get { return GameObject.Find("Hero"); } }
 
 	[Fact]
 	public void AP_and_HP_come_from_agility_health_strength_and_level() {

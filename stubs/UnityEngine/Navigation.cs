@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): navigation agents. A navigation mesh is engine data,
-// so a path is a straight line with no obstacles.
+// so a path is a straight line with no obstacles, at the agent's own height as on a flat mesh.
 
 namespace UnityEngine {
 
@@ -17,15 +17,17 @@ public class NavMeshAgent : Component {
 	public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : 0; } }
 
 	public bool SetDestination(Vector3 target) {
-		destination = target;
+		destination = Ground(target);
 		hasPath = true;
 		return true;
 	}
 
 	public bool CalculatePath(Vector3 target, NavMeshPath path) {
-		path.corners = new[] { transform.position, target };
+		path.corners = new[] { transform.position, Ground(target) };
 		return true;
 	}
+
+	Vector3 Ground(Vector3 target) { return new Vector3(target.x, transform.position.y, target.z); }
 
 	public void ResetPath() { hasPath = false; }
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine): colliders, rigidbodies, rays and trigger messages.
-// Every shape is tested by its bounds, the world-space box around it; nothing is simulated.
+// A ray meets each shape as it is turned; triggers and OverlapSphere use bounds, the world-space box
+// around it; nothing is simulated.
 using System;
 using System.Collections.Generic;
 
@@ -54,6 +55,33 @@ public abstract class Collider : Component {
 	public Vector3 center;
 	protected abstract Vector3 HalfSize { get; }
 
+	// The distance along the ray to where it enters the shape; no hit from inside it.
+	internal abstract bool Meet(Ray ray, out float distance);
+
+	// A sphere, or a capsule when the ends differ: every point within radius of the segment.
+	protected static bool Round(Ray ray, Vector3 a, Vector3 b, float radius, out float distance) {
+		Vector3 axis = b - a, u = axis.normalized, o = ray.origin - a, d = ray.direction;
+		float along = Mathf.Clamp(Vector3.Dot(o, u), 0, axis.magnitude);
+		distance = float.PositiveInfinity;
+		if (Vector3.Distance(o, u * along) <= radius) return false;
+		Enter(ray, a, radius, ref distance);
+		Enter(ray, b, radius, ref distance);
+		Vector3 oSide = o - u * Vector3.Dot(o, u), dSide = d - u * Vector3.Dot(d, u);
+		float qa = Vector3.Dot(dSide, dSide), qb = Vector3.Dot(oSide, dSide), h = qb * qb - qa * (Vector3.Dot(oSide, oSide) - radius * radius);
+		if (qa > 1e-8f && h >= 0) {
+			float t = (-qb - (float)Math.Sqrt(h)) / qa, s = Vector3.Dot(o + d * t, u);
+			if (t >= 0 && s >= 0 && s <= axis.magnitude) distance = Math.Min(distance, t);
+		}
+		return !float.IsPositiveInfinity(distance);
+	}
+
+	static void Enter(Ray ray, Vector3 centre, float radius, ref float distance) {
+		Vector3 o = ray.origin - centre;
+		float b = Vector3.Dot(o, ray.direction), h = b * b - (Vector3.Dot(o, o) - radius * radius);
+		float t = h < 0 ? -1 : -b - (float)Math.Sqrt(h);
+		if (t >= 0) distance = Math.Min(distance, t);
+	}
+
 	public Bounds bounds {
 		get {
 			Quaternion r = transform.rotation;
@@ -69,16 +97,32 @@ public abstract class Collider : Component {
 public class BoxCollider : Collider {
 	public Vector3 size = new Vector3(1, 1, 1);
 	protected override Vector3 HalfSize { get { return size / 2; } }
+
+	internal override bool Meet(Ray ray, out float distance) {
+		Quaternion back = Quaternion.Inverse(transform.rotation);
+		return new Bounds(Vector3.zero, size / 2).Enter(new Ray(back * (ray.origin - transform.TransformPoint(center)), back * ray.direction), out distance);
+	}
 }
 
 public class SphereCollider : Collider {
 	public float radius = 0.5f;
 	protected override Vector3 HalfSize { get { return new Vector3(radius, radius, radius); } }
+
+	internal override bool Meet(Ray ray, out float distance) {
+		Vector3 c = transform.TransformPoint(center);
+		return Round(ray, c, c, radius, out distance);
+	}
 }
 
 public class CapsuleCollider : Collider {
 	public float radius = 0.5f, height = 2;
 	protected override Vector3 HalfSize { get { return new Vector3(radius, Math.Max(radius, height / 2), radius); } }
+
+	// Upright in its object: the two ends' centres lie on the local y axis.
+	internal override bool Meet(Ray ray, out float distance) {
+		Vector3 end = Vector3.up * Math.Max(0, height / 2 - radius);
+		return Round(ray, transform.TransformPoint(center - end), transform.TransformPoint(center + end), radius, out distance);
+	}
 }
 
 public class Rigidbody : Component {
@@ -100,7 +144,7 @@ public static class Physics {
 		hit = new RaycastHit();
 		float nearest = maxDistance, d;
 		foreach (Collider c in Host.Components<Collider>())
-			if ((layerMask & 1 << c.gameObject.layer) != 0 && c.bounds.Enter(ray, out d) && d <= nearest) {
+			if ((layerMask & 1 << c.gameObject.layer) != 0 && c.Meet(ray, out d) && d <= nearest) {
 				nearest = d;
 				hit = new RaycastHit { collider = c, point = ray.origin + ray.direction * d, distance = d };
 			}
