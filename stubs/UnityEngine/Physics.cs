@@ -61,16 +61,16 @@ public abstract class Collider : Component {
 	// A sphere, or a capsule when the ends differ: every point within radius of the segment.
 	protected static bool Round(Ray ray, Vector3 a, Vector3 b, float radius, out float distance) {
 		Vector3 axis = b - a, u = axis.normalized, o = ray.origin - a, d = ray.direction;
-		float along = Mathf.Clamp(Vector3.Dot(o, u), 0, axis.magnitude);
+		float length = axis.magnitude, along = Vector3.Dot(o, u);
 		distance = float.PositiveInfinity;
-		if (Vector3.Distance(o, u * along) <= radius) return false;
+		if (Vector3.Distance(o, u * Mathf.Clamp(along, 0, length)) <= radius) return false;
 		Enter(ray, a, radius, ref distance);
 		Enter(ray, b, radius, ref distance);
-		Vector3 oSide = o - u * Vector3.Dot(o, u), dSide = d - u * Vector3.Dot(d, u);
+		Vector3 oSide = o - u * along, dSide = d - u * Vector3.Dot(d, u);
 		float qa = Vector3.Dot(dSide, dSide), qb = Vector3.Dot(oSide, dSide), h = qb * qb - qa * (Vector3.Dot(oSide, oSide) - radius * radius);
 		if (qa > 1e-8f && h >= 0) {
 			float t = (-qb - (float)Math.Sqrt(h)) / qa, s = Vector3.Dot(o + d * t, u);
-			if (t >= 0 && s >= 0 && s <= axis.magnitude) distance = Math.Min(distance, t);
+			if (t >= 0 && s >= 0 && s <= length) distance = Math.Min(distance, t);
 		}
 		return !float.IsPositiveInfinity(distance);
 	}
