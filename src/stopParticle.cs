@@ -10,7 +10,7 @@ public class stopParticle : MonoBehaviour
 	{
 		string s = gameObject.name;
 		// Relies on Unity's "(Clone)" suffix; any other name gets the default timings.
-		if(s == "smokePistol(Clone)")
+		if(s == "smoke_pistol(Clone)")
 		{
 			emitTime = 0.8f;
 			killTime = 2.5f;
@@ -30,7 +30,7 @@ public class stopParticle : MonoBehaviour
 		yield return new WaitForSeconds (emitTime);
 		ParticleEmitter pEmitter = GetComponent("ParticleEmitter") as ParticleEmitter ;
 		pEmitter.emit = false;
-		// Lifetime is emitTime + killTime, e.g. 0.8 + 2.5 = 3.3 s for smokePistol.
+		// Lifetime is emitTime + killTime, e.g. 0.8 + 2.5 = 3.3 s for smoke_pistol.
 		Destroy(gameObject,killTime);
 	}
 }

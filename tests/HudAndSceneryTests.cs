@@ -70,11 +70,15 @@ public class HudAndSceneryTests : Play {
 		Assert.Equal(Color.white, grass.wavingGrassTint);
 		Assert.Equal(10, Get<ParticleEmitter>("Fire").simulatedTime);
 		GameObject smoke = (GameObject)Object.Instantiate(Resources.Load("Weapons/smokeSaw"), Vector3.zero, Quaternion.identity);
-		Run("wait 0.9");
+		GameObject pistolSmoke = (GameObject)Object.Instantiate(Resources.Load("Weapons/smoke_pistol"), Vector3.zero, Quaternion.identity);
+		Run("wait 0.5");
+		Assert.True(pistolSmoke.GetComponent<ParticleEmitter>().emit);
+		Run("wait 0.4");
 		Assert.True(smoke.GetComponent<ParticleEmitter>().emit);
 		Run("wait 0.2");
 		Assert.False(smoke.GetComponent<ParticleEmitter>().emit);
 		Run("wait 2.3");
+		Assert.False(pistolSmoke);
 		Assert.True(smoke);
 		Run("wait 0.2");
 		Assert.False(smoke);
