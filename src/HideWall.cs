@@ -6,7 +6,7 @@ public class HideWall : MonoBehaviour {
 
 /// <summary>
 /// Keyed by instance id, holds each wall's first-seen shader so it can be put back when the wall
-/// reappears.
+/// reappears, and the wall's fade that runs.
 /// </summary>
 private Hashtable   matlib ;
 private  Shader shader_alpha ;
@@ -33,7 +33,7 @@ if (obj.tag == "Nopasaran" || obj.tag == "Invisible")
                master["shader"]    =   obj.renderer.material.shader ;
                matlib.   Add (key , master) ;     
                }
-   StartCoroutine(DisAppear(obj));
+   Fade(matlib[key] as Hashtable, DisAppear(obj));
    } 
 }
 
@@ -44,8 +44,15 @@ if (obj.tag == "Nopasaran" || obj.tag == "Invisible" )
      int     key = obj.GetInstanceID() ;
      // Exit assumes the wall's enter already stored its shader.
      Hashtable     master      =      matlib[key] as Hashtable ;
-     StartCoroutine(Appear(obj, master["shader"] as Shader ));
+     Fade(master, Appear(obj, master["shader"] as Shader ));
   	}
+}
+
+// A wall's fade still running is stopped first, so that only the last one sets its shader, alpha and layer.
+public void Fade (Hashtable master, IEnumerator fade) {
+if (master["fade"] != null) StopCoroutine(master["fade"] as IEnumerator) ;
+master["fade"] = fade ;
+StartCoroutine(fade) ;
 }
 
 public IEnumerator Appear (GameObject o, Shader s) {

@@ -75,6 +75,10 @@ public class ExploringTests : Play {
 		Assert.Equal("Transparent/Diffuse with Shadow", wall.renderer.material.shader.name);
 		Run("click 0 16");
 		Assert.Equal(new Vector3(0, 0, 16), Get<NavMeshAgent>("Hero").destination);
+		// Out of reach and back in while the wall is still coming back: it fades again, and stays so.
+		Run("click 0 11", "wait 0.1", "click 2 13.4", "wait 3");
+		Assert.Equal(2, wall.layer);
+		Assert.Equal("Transparent/Diffuse with Shadow", wall.renderer.material.shader.name);
 		Run("click 0 10", "wait 3");
 		Assert.Equal(0, wall.layer);
 		Assert.InRange(wall.renderer.material.color.a, 0.99f, 1.01f);

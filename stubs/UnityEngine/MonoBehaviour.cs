@@ -15,12 +15,17 @@ public class MonoBehaviour : Component {
 		return c;
 	}
 
+	// Stops this behaviour's coroutine that runs the given routine.
+	public void StopCoroutine(IEnumerator routine) {
+		foreach (Coroutine c in Host.coroutines) if (c.owner == this && c.routine == routine) c.done = true;
+	}
+
 	public static void print(object message) { Console.WriteLine(message); }
 }
 
 public sealed class Coroutine {
-	readonly MonoBehaviour owner;
-	readonly IEnumerator routine;
+	internal readonly MonoBehaviour owner;
+	internal readonly IEnumerator routine;
 	internal bool done;
 	int resumeFrame;
 	float resumeTime;
