@@ -27,7 +27,7 @@ public class Ragdoll2 : MonoBehaviour {
                 GameObject copy = hitColliders[i].gameObject;
                 GameObject clon = (GameObject)(Object)Instantiate(copy, copy.transform.position, copy.transform.rotation);
                 clon.collider.isTrigger = false;
-                clon.renderer.enabled = false;
+                if (clon.renderer) clon.renderer.enabled = false;
                
                 
                 Destroy(clon, 75);

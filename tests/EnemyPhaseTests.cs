@@ -84,6 +84,11 @@ public class EnemyPhaseTests : Play {
 	[Fact]
 	public void A_fallen_creature_turns_ragdoll_leaves_the_battle_bleeds_and_is_stripped_a_minute_later() {
 		GameObject raider = GameObject.Find("Raider");
+		// An invisible trigger volume that the raider carries gets a solid copy, also unseen.
+		GameObject zone = new GameObject("Zone");
+		zone.transform.position = raider.transform.position + Vector3.up;
+		zone.transform.parent = raider.transform;
+		zone.AddComponent<SphereCollider>().isTrigger = true;
 		Rigidbody head = null;
 		foreach (Rigidbody body in raider.transform.GetComponentsInChildren(typeof(Rigidbody)))
 			if (body.name == "Bip01 Head") head = body;
@@ -93,6 +98,7 @@ public class EnemyPhaseTests : Play {
 		Assert.Equal("Untagged", raider.tag);
 		Assert.DoesNotContain(raider, battle.members);
 		Assert.False(head.isKinematic);
+		Assert.False(GameObject.Find("Zone(Clone)").collider.isTrigger);
 		Assert.True(Vector3.Dot(head.force, raider.transform.position - At("Hero")) > 0);
 		Until(() => GameObject.Find("BloodProjector(Clone)"), 5);
 		Projector blood = Get<Projector>("BloodProjector(Clone)");
