@@ -37,6 +37,7 @@ public class Ragdoll2 : MonoBehaviour {
         
         //regular death:
 		foreach (Component ua in c) {
+			if (!ua) continue;
 			// The "wall_detector" body is never switched by On or Off, and Clean keeps its capsule
 			// collider.
 			if (ua.gameObject.name != "wall_detector")
@@ -74,6 +75,7 @@ public class Ragdoll2 : MonoBehaviour {
     public void Clean(){
         //by destroying all mentioned classes all references to ragdoll are removed
         foreach (Component ua in c) {
+            if (!ua) continue;
             Destroy(ua.gameObject.GetComponent("CharacterJoint"));
             Destroy(ua.gameObject.GetComponent("Rigidbody"));
             Destroy(ua.gameObject.GetComponent("BoxCollider"));
@@ -86,6 +88,7 @@ public class Ragdoll2 : MonoBehaviour {
    
    public IEnumerator Blood(){
    foreach (Component ua in c) {
+            if (!ua) continue;
             if ((ua.gameObject.name == "Bip01 Spine2")||(ua.gameObject.name == "Bip01 Spine3")) {
                 GameObject blood_obj = Resources.Load("BloodProjector") as GameObject;
                 GameObject blood = (GameObject)Instantiate(blood_obj, new Vector3(ua.transform.position.x, transform.position.y+0.2f, ua.transform.position.z), transform.rotation);
@@ -109,13 +112,14 @@ public class Ragdoll2 : MonoBehaviour {
 
     public void Off(){
         foreach (Component ua in c){
+			if (!ua) continue;
 			if (ua.gameObject.name != "wall_detector")
 			{
             	ua.rigidbody.isKinematic = true;
             	ua.rigidbody.detectCollisions = false;
 			}
 			// Off, also run from Start, destroys any joint more than 10 units above or below y =
-			// 0.
+			// 0; every loop over the joints passes over the destroyed ones.
 			if (Mathf.Abs(ua.gameObject.transform.position.y) > 10) Destroy(ua.gameObject);
         }
     }

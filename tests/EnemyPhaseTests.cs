@@ -109,6 +109,17 @@ public class EnemyPhaseTests : Play {
 	}
 
 	[Fact]
+	public void A_creature_that_starts_over_ten_units_up_loses_its_joints_and_still_dies_and_is_stripped() {
+		GameObject raider = GameObject.Find("Raider");
+		GameObject high = (GameObject)UnityEngine.Object.Instantiate(raider, raider.transform.position + Vector3.up * 12, raider.transform.rotation);
+		Run("wait 0.1");
+		Assert.Empty(high.transform.GetComponentsInChildren(typeof(Rigidbody)));
+		high.GetComponent<AI>().Damage(99, hero.gameObject, "pistolCall");
+		Assert.Equal("Untagged", high.tag);
+		Run("wait 70");
+	}
+
+	[Fact]
 	public void The_heros_death_reloads_the_level_six_seconds_after_the_blood() {
 		MeetTheGunner();
 		Hero dying = hero;
