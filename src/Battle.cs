@@ -146,10 +146,10 @@ public class Battle : MonoBehaviour {
 		{
 			bool allDone = true;
 			// Polls every frame until no AI still has myTurn set, and drops members that have lost
-			// their AI.
+			// their AI or are destroyed.
 			foreach(GameObject obj in members.ToArray())
 			{
-				AI cS = obj.GetComponent("AI") as AI;
+				AI cS = obj ? obj.GetComponent("AI") as AI : null;
 				if( cS ) // Get AI in battle, Remove from battle if no AI.
 				{
 					if( cS.myTurn ) allDone = false;
