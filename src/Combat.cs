@@ -37,8 +37,8 @@ public class Combat : MonoBehaviour {
 		if( ( strBonus ) < 1 ) strBonus = 1;		// If dude is a weakling = no bonus //////// DOES NOT TAKE ACCOUNT PENALTIES
 		
 		// Weapons whose range entry is above distantAttack count as ranged and get no strength
-		// bonus.
-		if( WeaponStat.getWeapon( weapon )[0] > distantAttack ) strBonus = 0; // Not a real close vs close attack = no bonus
+		// bonus, as a weakling.
+		if( WeaponStat.getWeapon( weapon )[0] > distantAttack ) strBonus = 1; // Not a real close vs close attack = no bonus
 		
 		// The integer Random.Range excludes its upper bound, so the top of the range is dmax +
 		// strBonus - 1.

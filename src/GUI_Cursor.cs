@@ -43,9 +43,9 @@ public class GUI_Cursor : MonoBehaviour {
 		{
 		    RaycastHit hit;
 		    var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+		    Cursor = cNormal;	// THANK YOU SIR
 		    if (Physics.Raycast (ray, out hit) ) // TOP MANAGEMENT! DO GOOD OR DIE YOUNG!
 		    {
-			    Cursor = cNormal;	// THANK YOU SIR
 			    if( hit.collider.transform.tag == "Creature" ) // oO WHO'S THIS GUY?
 			    {
 			    	Clan cS = hit.collider.GetComponent("Clan") as Clan;

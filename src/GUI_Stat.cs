@@ -16,11 +16,13 @@ public  Color c3  =   Color.white ;
 
 public void Start (){
 hero    =   GameObject. Find ("Hero") ;
+if ( hero ){
 heroScript	=	hero.GetComponent("Hero") as Hero;
 equipScript	=	hero.GetComponent("Equip") as Equip;
 // HP0 is read once at start, so the readout keeps showing the starting maximum even if stats
 // change later.
 HP0    =   Combat. getHP(hero). ToString() ;
+}
 HPrestStyle.normal.textColor  =   c3 ;
 AmmoStyle.normal.textColor  =   c1 ;
 }

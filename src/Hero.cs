@@ -514,7 +514,7 @@ if (Input.GetMouseButton(0) ) {
  }
  
 if  (agent.hasPath &&  !walk ) {
-     var l  = Vector3.Distance(transform.position,destiny) ;
+     var l  = Vector3.Distance(transform.position,agent.destination) ;
      // Targets under nine times min_distance are walked to, farther ones run to.
      if (l < min_distance*9 ) 
           Walk () ; 
