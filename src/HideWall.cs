@@ -48,7 +48,8 @@ if (obj.tag == "Nopasaran" || obj.tag == "Invisible" )
   	}
 }
 
-// A wall's fade still running is stopped first, so that only the last one sets its shader, alpha and layer.
+// A wall's fade still running is stopped first, so that only the last one sets its shader, alpha
+// and layer.
 public void Fade (Hashtable master, IEnumerator fade) {
 if (master["fade"] != null) StopCoroutine(master["fade"] as IEnumerator) ;
 master["fade"] = fade ;
